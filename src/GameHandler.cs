@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SceneManagement;
-using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// Runs one level: picks the weapon, places the player, turns on the level child, and decides win

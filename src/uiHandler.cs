@@ -290,7 +290,7 @@ public class uiHandler : MonoBehaviour
         soundHandler.playGp(false);
         hideControls();
         PauseDialogue.SetActive(true);
-        ConsoliGSSUtills.showAd(3);
+        ConsoliPELDERIXUtills.showAd(3);
         Time.timeScale = 0.00001f;
     }
 
@@ -347,8 +347,8 @@ public class uiHandler : MonoBehaviour
 
     void DisplayADAndLogEventLevelComplete()
     {
-        ConsoliGSSUtills.logScreen("Level " + (gameHandlerScript.currentLevel + 1) + " completed");
-        ConsoliGSSUtills.showAd(2);
+        ConsoliPELDERIXUtills.logScreen("Level " + (gameHandlerScript.currentLevel + 1) + " completed");
+        ConsoliPELDERIXUtills.showAd(2);
     }
 
     //Show the overlay window having the level fail condition
@@ -380,8 +380,8 @@ public class uiHandler : MonoBehaviour
 
     void DisplayADAndLogEventLevelFail()
     {
-        ConsoliGSSUtills.logScreen("Level " + (gameHandlerScript.currentLevel + 1) + " failed");
-        ConsoliGSSUtills.showAd(2);
+        ConsoliPELDERIXUtills.logScreen("Level " + (gameHandlerScript.currentLevel + 1) + " failed");
+        ConsoliPELDERIXUtills.showAd(2);
     }
 
     //Level Fail due to you killing an innocent
@@ -389,9 +389,9 @@ public class uiHandler : MonoBehaviour
     {
         hideControls();
         levelFailText.text = "You killed an innocent";
-        ConsoliGSSUtills.logScreen("Level " + (gameHandlerScript.currentLevel + 1) + " failed");
+        ConsoliPELDERIXUtills.logScreen("Level " + (gameHandlerScript.currentLevel + 1) + " failed");
         levelFailDialogue.SetActive(true);
-        ConsoliGSSUtills.showAd(2);
+        ConsoliPELDERIXUtills.showAd(2);
         StartCoroutine("timeScale");
     }
 
@@ -467,7 +467,7 @@ public class uiHandler : MonoBehaviour
         soundHandler.playButtonClickedSound();
         buttonPressed = true;
         Time.timeScale = 1;
-        ConsoliGSSUtills.showAd(1);
+        ConsoliPELDERIXUtills.showAd(1);
         Application.LoadLevel("MainMenu");
         
     }
