@@ -34,15 +34,15 @@ public static class Scenes
     /// Sets each public field still unset: a script field to the scene's script of that type, else
     /// an object of the field's name holding what the field needs. GameObjects start hidden, as
     /// dialogs and pressed-button images do. Shared fields reuse an object of the same name anywhere
-    /// in the scene; the others get their own, under the script's object.
+    /// in the scene; the others, one of that name under the script's object, or a new one there.
     /// </summary>
     static void Fill(Component script, bool shared = true)
     {
         foreach (FieldInfo f in script.GetType().GetFields().Where(f => f.GetValue(script) == null))
         {
             Type type = f.FieldType;
-            GameObject go = shared ? Engine.objects.FirstOrDefault(o => o.name == f.Name) : null;
             Transform parent = shared ? null : script.transform;
+            GameObject go = Engine.objects.FirstOrDefault(o => o.name == f.Name && (shared || o.transform.parent == parent));
             if (typeof(MonoBehaviour).IsAssignableFrom(type))
             {
                 f.SetValue(script, Engine.objects.Select(o => o.GetComponent(type)).FirstOrDefault(c => c != null));
@@ -80,9 +80,10 @@ public static class Scenes
 
         ShopManager shop = Add<ShopManager>("shopManager", null, false);
         shop.gunCostCoins = new[] { 0, 2000, 4000 };
-        foreach (string name in new[] { "unlockAllButton", "watchVideoButton", "DefaultSniper", "SeekRifle", "Scar20", "NextButton", "PreviousButton", "SelectButton", "buyButton" }) Make(name, shop.transform);
+        foreach (string name in new[] { "unlockAllButton", "watchVideoButton", "DefaultSniper", "SeekRifle", "Scar20", "NextButton", "PreviousButton", "SelectButton" }) Make(name, shop.transform);
         foreach (string name in new[] { "Coins", "Cost", "BuyCost" }) Make(name, shop.transform).AddComponent<Text>();
         shop.Buy = Make("Buy", shop.transform).AddComponent<Button>();
+        shop.buyButton = shop.Buy.gameObject;
         Fill(shop);
 
         for (int i = 0; i < 17; i++)
@@ -205,6 +206,7 @@ public static class Scenes
         openLockerDoor safe = Add<openLockerDoor>("lockerAgent", locker.cutScene.transform);
         safe.safe = Make("safe", level1);
         safe.keys = Make("keys", level1);
+        Fill(Add<levelCompleteCaller>("lockerEnd", locker.cutScene.transform));
 
         // Level 14: the hostage room behind a door, and the timer.
         Transform level14 = levels.transform.GetChild(14);
@@ -214,6 +216,7 @@ public static class Scenes
         door.criminal = game.criminal = Make("criminal", level14, false);
         door.hostages = game.hostage = Make("hostage", level14, false);
         game.hostage.AddComponent<Animator>();
+        Fill(game.criminal.AddComponent<levelCompleteCaller>());
         door.player = player;
         Fill(door, false);
         Add<kickDoor>("kicker", door.cutScene.transform).dooor = door.door;
