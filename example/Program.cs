@@ -62,8 +62,8 @@ public static class Program
                 target = Find(w[1]);
                 foreach (Component c in target.GetComponents<Component>())
                 {
-                    FieldInfo f = c.GetType().GetField(w[2]);
-                    PropertyInfo p = c.GetType().GetProperty(w[2]);
+                    FieldInfo f = c.GetType().GetField(w[2], BindingFlags.Public | BindingFlags.Instance);
+                    PropertyInfo p = c.GetType().GetProperty(w[2], BindingFlags.Public | BindingFlags.Instance);
                     if (f != null) f.SetValue(c, Value(f.FieldType, w[3]));
                     else if (p != null) p.SetValue(c, Value(p.PropertyType, w[3]));
                     else continue;

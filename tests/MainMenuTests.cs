@@ -281,7 +281,9 @@ public class MainMenuTests : SceneTest
         Menu.storeButtonUp();
         Assert.True(buttons.All(b => !Obj(b).activeSelf));
         Wait(6);
-        Assert.DoesNotContain(Engine.log, l => l.StartsWith("ad banner"));
+        Escape();
+        Get<levelSelectionHandler>("levelSelection").backButtonPressed();
+        Assert.DoesNotContain(Engine.log, l => l.StartsWith("ad "));
 
         Play(2);
         Assert.True(Shown("fireButton"));

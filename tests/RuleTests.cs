@@ -63,6 +63,17 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
+    public void WinScreenStaysLiveAfterAnEarlierPress()
+    {
+        Play(2);
+        Game.killCount = 3;
+        Game.levelCompleteHandler();
+        Wait(4.2f);
+        Assert.True(Shown("levelCompleteDialogue"));
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
     public void CountdownTextAndFailureAtZero()
     {
         Play(14);

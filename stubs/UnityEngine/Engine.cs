@@ -48,6 +48,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToList()) Object.Destroy(go);
             objects.Clear();
             timers.Clear();
+            pendingScene = null;
             wired = false;
             Application.loadedLevelName = scene;
             Print("scene " + scene);
@@ -84,12 +85,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in live) if (b.Running) b.Call("OnGUI");
             Input.down.Clear();
-            if (pendingScene != null)
-            {
-                string scene = pendingScene;
-                pendingScene = null;
-                Load(scene);
-            }
+            if (pendingScene != null) Load(pendingScene);
         }
 
         public static void KeyDown(KeyCode key)
@@ -116,7 +112,7 @@ namespace UnityEngine
             Schedule(owner, wait == null ? 0 : wait.seconds, null, routine);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
+        internal static void StopCoroutines(Component owner)
         {
             timers.RemoveAll(t => t.owner == owner && t.routine != null);
         }

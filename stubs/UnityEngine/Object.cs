@@ -42,6 +42,7 @@ namespace UnityEngine
             {
                 Component c = (Component)o;
                 if (c is MonoBehaviour) ((MonoBehaviour)c).Sleep();
+                Engine.StopCoroutines(c);
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
                 return;
@@ -142,9 +143,14 @@ namespace UnityEngine
             foreach (Transform child in transform.children.ToList()) child.gameObject.Enable();
         }
 
+        // OnDisable for the scripts that were active; their coroutines end with the object.
         internal void Disable()
         {
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) b.Sleep();
+            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
+            {
+                b.Sleep();
+                Engine.StopCoroutines(b);
+            }
             foreach (Transform child in transform.children.ToList()) if (child.gameObject.active) child.gameObject.Disable();
         }
 
@@ -329,7 +335,6 @@ namespace UnityEngine
                 onEnabled = false;
                 Call("OnDisable");
             }
-            Engine.StopCoroutines(this);
         }
 
         internal override Component CloneTo(GameObject owner)
