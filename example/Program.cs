@@ -93,7 +93,7 @@ public static class Program
     }
 
     /// <summary>The object of that name, an active one first.</summary>
-    static GameObject Find(string name)
+    public static GameObject Find(string name)
     {
         GameObject found = Engine.objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
         if (found == null) throw new Exception("no object named " + name);

@@ -66,8 +66,7 @@ public static class Scenes
         GameObject mainMenu = Make("mainMenu");
         Make("playButton", mainMenu.transform, false).AddComponent<Button>();
         foreach (string name in new[] { "aboutUsbutton", "settingsButton", "storeButton" }) Make(name, mainMenu.transform, false);
-        Make("smoke0", mainMenu.transform, false);
-        Make("smoke1", mainMenu.transform, false);
+        GameObject[] smoke = { Make("smoke0", mainMenu.transform, false), Make("smoke1", mainMenu.transform, false) };
 
         Make("loading", null, false);
         Store(Add<StoreScript>("storeDialogue", null, false));
@@ -99,7 +98,7 @@ public static class Scenes
         }
 
         mainMenuHandler menu = Add<mainMenuHandler>("menuHandler");
-        menu.smoke = new[] { Find("smoke0"), Find("smoke1") };
+        menu.smoke = smoke;
         Fill(menu);
         Add<mmAnimHandler>("menuAnimation").mmHandler = menu;
         Fill(Add<RateUsHandler>("rateUs"));
@@ -270,10 +269,5 @@ public static class Scenes
         T script = Add<T>(name, parent);
         script.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         return script;
-    }
-
-    static GameObject Find(string name)
-    {
-        return Engine.objects.First(o => o.name == name);
     }
 }

@@ -42,7 +42,7 @@ public abstract class SceneTest
 
     protected static GameObject Obj(string name)
     {
-        return Engine.objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).First();
+        return Program.Find(name);
     }
 
     protected static T Get<T>(string name)

@@ -88,6 +88,12 @@ namespace UnityEngine
             if (active == value) return;
             bool was = activeInHierarchy;
             active = value;
+            ActiveChanged(was);
+        }
+
+        // Wakes or puts to sleep this object's scripts when it has come into or gone out of the hierarchy.
+        internal void ActiveChanged(bool was)
+        {
             if (!was && activeInHierarchy) Enable();
             else if (was && !activeInHierarchy) Disable();
         }
@@ -222,8 +228,7 @@ namespace UnityEngine
             if (parentTransform != null) parentTransform.children.Remove(this);
             parentTransform = newParent;
             if (newParent != null) newParent.children.Add(this);
-            if (!was && gameObject.activeInHierarchy) gameObject.Enable();
-            else if (was && !gameObject.activeInHierarchy) gameObject.Disable();
+            gameObject.ActiveChanged(was);
         }
 
         public Vector3 position
