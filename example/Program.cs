@@ -9,12 +9,12 @@ using UnityEngine;
 
 public static class Program
 {
-    const string Help = "commands: wait SECONDS | call OBJECT METHOD [ARG] | set OBJECT MEMBER VALUE | key NAME | trigger enter|stay|exit BODY TRIGGER | show";
+    const string Help = "commands: wait SECONDS | call OBJECT METHOD [ARG] | set OBJECT MEMBER VALUE | get OBJECT MEMBER | key NAME | trigger enter|stay|exit BODY TRIGGER | show";
 
     public static void Main()
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        PlayerPrefs.Open(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "fps-example", "prefs.txt"));
+        PlayerPrefs.Open(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "fps-example", "prefs.txt"));
         ConsoliAds.Instance.productName = "Example";
         ConsoliAds.Instance.rateUsURL = "https://play.google.com/store/apps/details?id=com.example.game";
         Scenes.Register();
@@ -55,27 +55,31 @@ public static class Program
                 GameObject target = Find(w[1]);
                 MethodInfo method = target.GetComponents<MonoBehaviour>().Select(c => c.GetType().GetMethod(w[2])).FirstOrDefault(m => m != null);
                 if (method == null) throw new Exception(w[1] + " has no method " + w[2]);
+                if (typeof(IGSSInAppPurchases).GetMethod(w[2]) != null) throw new Exception(w[2] + " is the billing's answer, not a button");
                 ParameterInfo[] ps = method.GetParameters();
                 method.Invoke(target.GetComponent(method.DeclaringType), ps.Length == 0 ? null : new[] { Value(ps[0].ParameterType, w[3]) });
                 break;
             case "set":
-                target = Find(w[1]);
-                foreach (Component c in target.GetComponents<Component>())
-                {
-                    FieldInfo f = c.GetType().GetField(w[2], BindingFlags.Public | BindingFlags.Instance);
-                    PropertyInfo p = c.GetType().GetProperty(w[2], BindingFlags.Public | BindingFlags.Instance);
-                    if (f != null) f.SetValue(c, Value(f.FieldType, w[3]));
-                    else if (p != null) p.SetValue(c, Value(p.PropertyType, w[3]));
-                    else continue;
-                    Engine.Frame();
-                    return;
-                }
-                throw new Exception(w[1] + " has no field " + w[2]);
+                Component owner;
+                MemberInfo member = Member(w[1], w[2], out owner);
+                FieldInfo f = member as FieldInfo;
+                PropertyInfo p = member as PropertyInfo;
+                if (f != null) f.SetValue(owner, Value(f.FieldType, w[3]));
+                else p.SetValue(owner, Value(p.PropertyType, w[3]));
+                break;
+            case "get":
+                member = Member(w[1], w[2], out owner);
+                f = member as FieldInfo;
+                Console.WriteLine(w[1] + " " + w[2] + " " + (f != null ? f.GetValue(owner) : ((PropertyInfo)member).GetValue(owner)));
+                return;
             case "trigger":
                 string message = w[1] == "enter" ? "OnTriggerEnter" : w[1] == "stay" ? "OnTriggerStay" : w[1] == "exit" ? "OnTriggerExit" : null;
                 Collider body = Find(w[2]).GetComponent<Collider>();
                 if (message == null || body == null) throw new Exception("usage: trigger enter|stay|exit BODY TRIGGER, the body with a collider");
-                Find(w[3]).SendMessage(message, body);
+                // As in the engine, a trigger that is inactive or whose collider is off hears nothing.
+                GameObject zone = Find(w[3]);
+                Collider trigger = zone.GetComponent<Collider>();
+                if (zone.activeInHierarchy && trigger != null && trigger.enabled) zone.SendMessage(message, body);
                 break;
             case "show":
                 Show();
@@ -86,9 +90,26 @@ public static class Program
         Engine.Frame();
     }
 
+    /// <summary>The public instance field or property of that name on the object's first component that has one.</summary>
+    static MemberInfo Member(string name, string memberName, out Component owner)
+    {
+        foreach (Component c in Find(name).GetComponents<Component>())
+        {
+            owner = c;
+            MemberInfo member = (MemberInfo)c.GetType().GetField(memberName, BindingFlags.Public | BindingFlags.Instance) ?? c.GetType().GetProperty(memberName, BindingFlags.Public | BindingFlags.Instance);
+            if (member != null) return member;
+        }
+        throw new Exception(name + " has no field " + memberName);
+    }
+
     static object Value(Type type, string text)
     {
         if (type == typeof(GameObject)) return Find(text);
+        if (type == typeof(Vector3))
+        {
+            float[] v = text.Split(',').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(v[0], v[1], v[2]);
+        }
         return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
