@@ -83,6 +83,14 @@ public static class Scenes
         foreach (string name in new[] { "Coins", "Cost", "BuyCost" }) Make(name, shop.transform).AddComponent<Text>();
         shop.Buy = Make("Buy", shop.transform).AddComponent<Button>();
         shop.buyButton = shop.Buy.gameObject;
+        // Each pressed-button image lies in the dialog whose button it is.
+        shop.BuyDialogue = Make("BuyDialogue", null, false);
+        shop.yesButton2 = Make("yesButton2", shop.BuyDialogue.transform, false);
+        shop.noButton2 = Make("noButton2", shop.BuyDialogue.transform, false);
+        shop.GunPurchasedDialogue = Make("GunPurchasedDialogue", null, false);
+        shop.okButton2 = Make("okButton2", shop.GunPurchasedDialogue.transform, false);
+        shop.notEnoughCoinsDialogue = Make("notEnoughCoinsDialogue", null, false);
+        shop.okButton3 = Make("okButton3", shop.notEnoughCoinsDialogue.transform, false);
         Fill(shop);
 
         for (int i = 0; i < 17; i++)
@@ -99,6 +107,9 @@ public static class Scenes
 
         mainMenuHandler menu = Add<mainMenuHandler>("menuHandler");
         menu.smoke = smoke;
+        menu.settingsDialogue = Make("settingsDialogue", null, false);
+        menu.musicSlider = Make("musicSlider", menu.settingsDialogue.transform).AddComponent<Slider>();
+        menu.soundSlider = Make("soundSlider", menu.settingsDialogue.transform).AddComponent<Slider>();
         Fill(menu);
         Add<mmAnimHandler>("menuAnimation").mmHandler = menu;
         Fill(Add<RateUsHandler>("rateUs"));
@@ -127,7 +138,7 @@ public static class Scenes
         camera.AddComponent<ChangeCrossHair>().fpsPlayer = player.GetComponent<FPSPlayer>();
         for (int w = 1; w <= 3; w++)
         {
-            GameObject model = Make("model", Make("weapon" + w, player.transform, w == 1).transform);
+            GameObject model = Make("model", Make("weapon" + w, player.transform, false).transform);
             for (int p = 0; p < 3; p++) Make("part" + p, model.transform);
         }
 
@@ -154,6 +165,7 @@ public static class Scenes
         ui.healthPackButton = ui.controls[7];
         ui.afterResumeSheet = Make("afterResumeSheet", null, false);
         ui.afterpausetext = new[] { "3", "2", "1" }.Select(n => Text("countdown" + n, ui.afterResumeSheet, n).gameObject).ToArray();
+        foreach (GameObject countdown in ui.afterpausetext) countdown.GetComponent<Text>().enabled = false;
         ui.ObjectiveDialogue = Make("ObjectiveDialogue", null, false);
         ui.objText = Text("objText", ui.ObjectiveDialogue);
         LetterTyping typing = ui.objText.gameObject.AddComponent<LetterTyping>();

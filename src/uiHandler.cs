@@ -436,8 +436,8 @@ public class uiHandler : MonoBehaviour
     //Countdown before game starts after resuming
     IEnumerator afterResume()
     {
-        // Shows each of the three countdown texts in turn; the wait is tiny, so the countdown goes
-        // by almost at once.
+        // Shows each of the three countdown texts in turn; the wait is tiny, but time is still
+        // frozen at 0.00001, so each text shows for a second.
         for(int i = 0; i < 3; i++)
         {
             afterpausetext[i].GetComponent<Text>().enabled = true;

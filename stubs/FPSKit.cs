@@ -20,9 +20,17 @@ public class FPSPlayer : MonoBehaviour
     }
 }
 
+/// <summary>
+/// Equips firstWeapon at Start: the player's child N is weapon N (1 to 3); weapon 0 is none of them.
+/// </summary>
 public class PlayerWeapons : MonoBehaviour
 {
     public int firstWeapon;
+
+    void Start()
+    {
+        for (int n = 1; n <= 3; n++) transform.GetChild(n).gameObject.SetActive(n == firstWeapon);
+    }
 }
 
 public class InputControl : MonoBehaviour

@@ -67,7 +67,10 @@ public class GamePlayTests : SceneTest
         Assert.False(Shown("fireButton"));
         Ui.resumeButtonClicked();
         Assert.True(Shown("afterResumeSheet"));
-        Wait(3.5f);
+        Assert.True(Get<Text>("countdown3").enabled && !Get<Text>("countdown2").enabled);
+        Wait(1);
+        Assert.True(Get<Text>("countdown2").enabled && !Get<Text>("countdown3").enabled);
+        Wait(2.5f);
         Assert.False(Shown("afterResumeSheet"));
         Assert.True(Shown("fireButton"));
         Assert.Equal(1, Time.timeScale);

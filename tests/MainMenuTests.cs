@@ -231,7 +231,9 @@ public class MainMenuTests : SceneTest
         Assert.False(Get<AudioSource>("SelectionScreenMusic").isPlaying);
         Engine.Frame();
         Assert.Equal("gamePlay", Application.loadedLevelName);
-        Assert.Equal(3, Get<PlayerWeapons>("player").firstWeapon);
+        Engine.Frame();
+        Assert.True(Shown("weapon3"));
+        Assert.False(Shown("weapon1") || Shown("weapon2"));
     }
 
     [Fact]

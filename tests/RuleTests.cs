@@ -260,7 +260,7 @@ public class RuleTests : SceneTest
         PlayerPrefs.SetInt("Gun", 2);
         Load("gamePlay", 0);
         Assert.False(Get<FPSPlayer>("player").crosshairEnabled);
-        Assert.Equal(0, Get<PlayerWeapons>("player").firstWeapon);
+        Assert.False(Shown("weapon1") || Shown("weapon2") || Shown("weapon3"));
         Assert.True(Shown("level0") && Shown("cutScene"));
         Assert.False(Shown("loading"));
         Wait(9.9f);

@@ -77,7 +77,7 @@ namespace UnityEngine
                 }
             }
             foreach (MonoBehaviour b in live) if (b.Running && b.started) b.Call("Update");
-            foreach (Timer t in timers.Where(t => t.frame <= frame && t.due <= now + 1e-6).OrderBy(t => t.due).ToList())
+            foreach (Timer t in timers.Where(t => t.frame <= frame && t.due <= now + Time.deltaTime / 2).OrderBy(t => t.due).ToList())
             {
                 if (!timers.Remove(t) || t.owner.destroyed) continue;
                 if (t.routine != null) Resume(t.owner, t.routine);

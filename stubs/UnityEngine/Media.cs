@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's AudioSource, Animation and Animator: no sound or pictures, each start
-// is printed for the player and the state kept for the scripts.
+// (and a sound's stop) is printed for the player and the state kept for the scripts.
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -18,12 +18,13 @@ namespace UnityEngine
 
         public void Stop()
         {
+            if (isPlaying) Engine.Print("sound " + name + " stops");
             isPlaying = false;
         }
 
         public void Pause()
         {
-            isPlaying = false;
+            Stop();
         }
     }
 
