@@ -27,10 +27,8 @@ public class ChangeCrossHair : MonoBehaviour
         // hit on a listed layer decides.
         var hits = Physics.RaycastAll(position, transform.forward, DetectorLength).OrderBy(h => h.distance).ToArray();
 
-        if (hits.Length == 0)
-        {
-            isEnemyDetected = false;
-        }
+        // With no hit on a listed layer, no enemy is detected.
+        isEnemyDetected = false;
         // Hits on layers not listed here are skipped, so they never block the check.
         for (int i = 0; i < hits.Length; i++)
         {

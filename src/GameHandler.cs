@@ -107,8 +107,9 @@ public class GameHandler : MonoBehaviour
                 uiHandlerScript.hideControls();
                 levelFailed();
             }
-            // The cast to int truncates the time, so 9.7 s shows as "0 : 09".
-            timeText.text = ToMinuteSeconds((int)currentLevelTime);
+            // The cast to int truncates the time, so 9.7 s shows as "0 : 09"; past zero it stays at
+            // "0 : 00".
+            timeText.text = ToMinuteSeconds(currentLevelTime > 0 ? (int)currentLevelTime : 0);
         }
         
     }

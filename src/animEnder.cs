@@ -83,9 +83,9 @@ public class animEnder : MonoBehaviour {
         gameHandlerScript.startTimer = true;
         cutScene.SetActive(false);
         gameHandlerScript.levelfifteenSound();
-        // player2 is stopped first and then made non-kinematic again, so physics takes over from a
+        // player2 is made non-kinematic again and then stopped, so physics takes over from a
         // standstill.
-        player2.GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
         player2.GetComponent<Rigidbody>().isKinematic = false;
+        player2.GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
     }
 }

@@ -163,6 +163,11 @@ public class uiHandler : MonoBehaviour
             {
                 controls[i].SetActive(true);
             }
+            // Once the level 14 timer runs, its image takes the place of control 4 again.
+            if (gameHandlerScript.currentLevel == 14 && gameHandlerScript.startTimer)
+            {
+                timerControls();
+            }
         }
 
         // Index 2 stays hidden when noReload is set, and index 7, the health pack button, stays
@@ -266,10 +271,11 @@ public class uiHandler : MonoBehaviour
 
     /// <summary>
     /// Three seconds after a win or fail screen, the game freezes unless a button was pressed
-    /// first; a press only clears the flag for next time.
+    /// on it in the meantime; a press only clears the flag for next time.
     /// </summary>
     IEnumerator timeScale()
     {   
+        buttonPressed = false;
         yield return new WaitForSeconds(3);
         if (buttonPressed == false)
         {

@@ -240,6 +240,10 @@ public class GamePlayTests : SceneTest
         ender.endTheAnim();
         Assert.True(Obj("part0").activeSelf && Shown("timerImage") && Game.startTimer);
         Assert.False(Shown("kickScene") || Get<Rigidbody>("player").isKinematic);
+        Escape();
+        Ui.resumeButtonClicked();
+        Wait(3.1f);
+        Assert.True(Shown("timerImage") && !Shown("jumpButton") && Shown("fireButton"));
         Assert.Equal(1, Count("sound helpMe1 at 0.8"));
         Wait(0.5f);
         Assert.Equal("0 : 09", TextOf("timeText"));

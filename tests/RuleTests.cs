@@ -63,14 +63,14 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
-    public void WinScreenStaysLiveAfterAnEarlierPress()
+    public void WinScreenFreezesAfterAnEarlierPress()
     {
         Play(2);
         Game.killCount = 3;
         Game.levelCompleteHandler();
         Wait(4.2f);
         Assert.True(Shown("levelCompleteDialogue"));
-        Assert.Equal(1, Time.timeScale);
+        Assert.True(Time.timeScale < 0.001f);
     }
 
     [Fact]
