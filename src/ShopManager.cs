@@ -414,8 +414,8 @@ public class ShopManager : MonoBehaviour, IGSSInAppPurchases
     {
         soundManager.playButtonClickedSound();
         soundManager.StopSelectionScreenMusic();
-        // Stored under "Gun", the same key as MyPlayerPrefs.gun that GameHandler.setWeapon reads.
-        PlayerPrefs.SetInt("Gun", Gun);
+        // GameHandler.setWeapon reads the chosen gun from the same key.
+        PlayerPrefs.SetInt(MyPlayerPrefs.gun, Gun);
         loading.SetActive(true);
         Application.LoadLevel("gamePlay");
  
