@@ -275,15 +275,15 @@ public class GameHandler : MonoBehaviour
 
         // Child 0 of the level object marks the start point: its local position for the player and
         // its rotation for the camera.
-        playerObject.transform.localPosition = new Vector3(levelObject.transform.GetChild(currentLevel).GetChild(0).transform.localPosition.x, levelObject.transform.GetChild(currentLevel).GetChild(0).transform.localPosition.y, levelObject.transform.GetChild(currentLevel).GetChild(0).transform.localPosition.z);
-        fpsCamera.transform.eulerAngles = new Vector3(levelObject.transform.GetChild(currentLevel).GetChild(0).transform.eulerAngles.x, levelObject.transform.GetChild(currentLevel).GetChild(0).transform.eulerAngles.y, levelObject.transform.GetChild(currentLevel).GetChild(0).transform.eulerAngles.z);
+        playerObject.transform.localPosition = levelObject.transform.GetChild(currentLevel).GetChild(0).localPosition;
+        fpsCamera.transform.eulerAngles = levelObject.transform.GetChild(currentLevel).GetChild(0).eulerAngles;
 
     }
     public void spawnAtDoor()
     {
         // Child 7 of the level object marks the door point.
-        playerObject.transform.localPosition = new Vector3(levelObject.transform.GetChild(currentLevel).GetChild(7).transform.localPosition.x, levelObject.transform.GetChild(currentLevel).GetChild(7).transform.localPosition.y, levelObject.transform.GetChild(currentLevel).GetChild(7).transform.localPosition.z);
-        fpsCamera.transform.eulerAngles = new Vector3(levelObject.transform.GetChild(currentLevel).GetChild(7).transform.eulerAngles.x, levelObject.transform.GetChild(currentLevel).GetChild(7).transform.eulerAngles.y, levelObject.transform.GetChild(currentLevel).GetChild(7).transform.eulerAngles.z);
+        playerObject.transform.localPosition = levelObject.transform.GetChild(currentLevel).GetChild(7).localPosition;
+        fpsCamera.transform.eulerAngles = levelObject.transform.GetChild(currentLevel).GetChild(7).eulerAngles;
 
     }
 
